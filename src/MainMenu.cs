@@ -75,7 +75,10 @@ public class MainMenu : MonoBehaviour
 		}
 		else
 		{
+			GoogleIAB.billingSupportedEvent += () => isBillingSupported = true;
+			GoogleIAB.purchaseSucceededEvent += sku => PlayerPrefs.SetInt("isFullVersion",2);
 			GoogleIAB.init("YOUR_GOOGLE_PLAY_PUBLIC_KEY");
+			Muneris.LoadTakeover("MainMenu", new TakeoverDelegate());
 		}
 		
 		screenScale=(float)Screen.width/(float)Screen.height*0.753f;
@@ -129,6 +132,8 @@ public class MainMenu : MonoBehaviour
 		bonusPanelMgr = GameObject.Find("SubPanelManager").gameObject.GetComponent("UIPanelManager") as UIPanelManager;
 		
 		soundButton = GameObject.Find("Button_Main_Sound").GetComponent("UIStateToggleBtn") as UIStateToggleBtn;
+		vibrateButton = GameObject.Find("Button_Main_Vibrate").GetComponent("UIStateToggleBtn") as UIStateToggleBtn;
+		vibrateButton.SetToggleState(PlayerPrefs.GetString("vibrate"));
 		
 		labelCollectibles = GameObject.Find("Label_Collectibles_Info").GetComponent("SpriteText") as SpriteText;
 		achieveDescription = GameObject.Find("Label_Achieve_Description").GetComponent("SpriteText") as SpriteText;
