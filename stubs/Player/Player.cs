@@ -56,7 +56,7 @@ public static class Player
 	public static bool Run(string line)
 	{
 		string[] words = line.Trim().Split(' ');
-		string arg = words.Length > 1 ? words[1] : "";
+		string arg = line.Trim().Substring(words[0].Length).Trim();
 		try
 		{
 			switch (words[0])
@@ -85,11 +85,11 @@ public static class Player
 					break;
 				case "enter":
 				case "exit":
-					Find(arg, true).SendMessage(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", Find(words[2], true).GetComponent<Collider>());
+					Find(words[1], true).SendMessage(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", Find(words[2], true).GetComponent<Collider>());
 					Engine.Frame();
 					break;
 				case "snap":
-					Find(arg, true).GetComponent<UIScrollList>().SnapToItem(int.Parse(words[2]));
+					Find(words[1], true).GetComponent<UIScrollList>().SnapToItem(int.Parse(words[2]));
 					break;
 				case "get":
 					Get(arg);
