@@ -227,11 +227,20 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void ReportingAndAds()
+	public void LiteMenuRegistersTheTakeoverListener()
 	{
 		string output = Start();
+		Assert.Contains("[log] Takeover has finished loading", output);
 		Assert.Contains("[ads] takeover", output);
 		Assert.Contains("[log] Takeover has been dismissed", output);
+		PlayerPrefs.SetInt("isFullVersion", 2);
+		Assert.DoesNotContain("[ads]", Start());
+	}
+
+	[Fact]
+	public void ReportingSendsEventsAndStoresAchievements()
+	{
+		Start();
 		Assert.Contains("[analytics] ButtonBonus_pressed", Run("tap ButtonBonus"));
 		ReportClass.ReportAchievement("achieve_7");
 		Assert.Equal("yes", PlayerPrefs.GetString("achieve_7"));
@@ -239,7 +248,5 @@ public class MenuTests : GameTest
 		Run("frames 1");
 		Assert.Null(Find("Dark_Achieve_7"));
 		Assert.NotNull(Find("Dark_Achieve_8"));
-		PlayerPrefs.SetInt("isFullVersion", 2);
-		Assert.DoesNotContain("[ads]", Start());
 	}
 }
