@@ -83,7 +83,6 @@ public struct POINTER_INFO
 {
 	public enum INPUT_EVENT
 	{
-		NO_CHANGE,
 		PRESS,
 		RELEASE,
 		RELEASE_OUTSIDE,

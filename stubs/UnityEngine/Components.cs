@@ -215,11 +215,6 @@ namespace UnityEngine
 		{
 			mainTextureOffset = offset;
 		}
-
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 
 	public class Texture : Object

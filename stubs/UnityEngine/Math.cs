@@ -82,8 +82,7 @@ namespace UnityEngine
 	{
 		WindowsEditor,
 		WindowsPlayer,
-		WindowsWebPlayer,
-		Android
+		WindowsWebPlayer
 	}
 
 	public enum KeyCode

@@ -37,7 +37,7 @@ namespace UnityEngine
 
 		public override bool Equals(object other)
 		{
-			return this == other as Object;
+			return other is Object && this == (Object)other;
 		}
 
 		public override int GetHashCode()
