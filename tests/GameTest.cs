@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -87,8 +88,8 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected static string PlayLevel(int level, params string[] pairs)
 	{
-		Progress("levellocked", Math.Max(level + 1, 3).ToString(), "isFullVersion", level > 5 ? "2" : "0");
-		Progress(pairs);
+		string[] unlocked = { "levellocked", Math.Max(level + 1, 3).ToString(), "isFullVersion", level > 5 ? "2" : "0" };
+		Progress(unlocked.Concat(pairs).ToArray());
 		Start();
 		string button = level == 17 ? "ButtonEndlessEasy" : level == 18 ? "ButtonEndlessHard" : "ButtonLevel" + level;
 		return Run("tap Button_Main_Play", "tap " + button, "frames 1");

@@ -136,15 +136,17 @@ public static class Player
 	private static void Get(string path)
 	{
 		int dot = path.LastIndexOf('.');
+		string typeName = path.Substring(0, dot);
+		string member = path.Substring(dot + 1);
 		foreach (Assembly assembly in new Assembly[] { typeof(MainMenu).Assembly, typeof(Engine).Assembly })
 		{
 			foreach (Type type in assembly.GetTypes())
 			{
-				if (type.Name == path.Substring(0, dot))
+				if (type.Name == typeName)
 				{
 					BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-					FieldInfo field = type.GetField(path.Substring(dot + 1), flags);
-					object value = field != null ? field.GetValue(null) : type.GetProperty(path.Substring(dot + 1), flags).GetValue(null);
+					FieldInfo field = type.GetField(member, flags);
+					object value = field != null ? field.GetValue(null) : type.GetProperty(member, flags).GetValue(null);
 					Console.WriteLine(path + " = " + Format(value));
 					return;
 				}

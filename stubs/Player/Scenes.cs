@@ -6,6 +6,7 @@ public static class Scenes
 {
 	public static bool Build(string scene)
 	{
+		int level = LevelNumber(scene);
 		if (scene == "Scene_00_Main")
 		{
 			Make("Init", null, 0f).AddComponent<MainInit>();
@@ -22,9 +23,9 @@ public static class Scenes
 		{
 			Story();
 		}
-		else if (scene.StartsWith("Scene_Level_") && LevelNumber(scene) >= 1 && LevelNumber(scene) <= 18)
+		else if (level >= 1 && level <= 18)
 		{
-			Level(LevelNumber(scene));
+			Level(level);
 		}
 		else
 		{
@@ -33,9 +34,12 @@ public static class Scenes
 		return true;
 	}
 
+	/// <summary>
+	/// The number of a level scene (the endless ones are 17 and 18), 0 for any other scene.
+	/// </summary>
 	private static int LevelNumber(string scene)
 	{
-		string level = scene.Substring(12);
+		string level = scene.StartsWith("Scene_Level_") ? scene.Substring(12) : "";
 		int number;
 		if (level == "Endless_Easy")
 		{
