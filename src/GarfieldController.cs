@@ -183,7 +183,7 @@ public class GarfieldController : MonoBehaviour
 			{
 				buttonTube = true;
 			}
-			if (Input.GetKeyUp("up") || Input.GetKeyUp("down") || Input.GetKeyUp("right") || Input.GetKeyUp("a") || Input.GetKeyUp("z"))
+			if (Input.GetKeyUp("up") || Input.GetKeyUp("down") || Input.GetKeyUp("right") || Input.GetKeyUp("a") || Input.GetKeyUp("left") || Input.GetKeyUp("z"))
 			{
 				buttonJump = false;
 				buttonSlide = false;

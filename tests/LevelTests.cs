@@ -34,7 +34,7 @@ public class LevelTests : GameTest
 		Assert.True(Anim().IsPlaying("dive"));
 		Run("release right", "frames 55", "hold a", "frames 2");
 		Assert.True(Anim().IsPlaying("swing"));
-		Run("release a", "frames 5");
+		Run("release a", "frames 5", "hold left", "frames 5", "release left", "frames 10");
 		Assert.True(Anim().IsPlaying("run"));
 		Assert.Contains("[sound] stairs_down", Run("hold z", "frames 2", "release z"));
 		Assert.True(Anim().IsPlaying("tube_down"));

@@ -130,7 +130,7 @@ public class MenuTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(6, "ButtonLocked6 ButtonLocked8", "ButtonLocked9 ButtonLevel16 ButtonLocked17 ButtonEndlessEasy ButtonEndlessHard")]
+	[InlineData(6, "ButtonLevel6 ButtonLocked8", "ButtonLocked6 ButtonLocked9 ButtonLevel16 ButtonLocked17 ButtonEndlessEasy ButtonEndlessHard")]
 	[InlineData(10, "ButtonLevel9 ButtonLocked10 ButtonLocked12 ButtonEndlessEasy", "ButtonLocked13 ButtonLocked17 ButtonEndlessHard")]
 	[InlineData(14, "ButtonLevel13 ButtonLocked14 ButtonLocked16 ButtonEndlessHard", "ButtonLevel16 ButtonLocked18")]
 	public void FullVersionLockRules(int locked, string present, string absent)
@@ -185,8 +185,10 @@ public class MenuTests : GameTest
 	[Fact]
 	public void BuyFullStaysLiteWhenUnpaid()
 	{
-		Progress("levellocked", "6");
+		Progress("levellocked", "10");
 		Start();
+		Player.Run("tap ButtonEndlessEasy");
+		Assert.Equal("Scene_00_Main_Real", Application.loadedLevelName);
 		Assert.Contains("unlockalllevels: unpaid", Run("tap Button_Main_BuyFull"));
 		Start();
 		Assert.False(MainMenu.isFullVersion);

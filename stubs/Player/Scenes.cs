@@ -297,7 +297,9 @@ public static class Scenes
 		// One trigger of each kind, under the parents that Object_Collider reads.
 		Trigger("wall_obstacle", Obstacle("Wall", 10f, 1f, 1f));
 		GameObject swarm = Make("Swarm", Obstacle("Bees", 20f, 2f, 1f), 0f);
-		swarm.AddComponent<Animation>().AddClip("fly", 0.5f, true);
+		Animation fly = swarm.AddComponent<Animation>();
+		fly.AddClip("fly", 0.5f, true);
+		fly.Play("fly");
 		swarm.AddComponent<MovingObstRandomizer>();
 		Trigger("bees_obstacle", swarm);
 		Trigger("Score_50", Make("Pickup1", null, 5f));
@@ -305,7 +307,10 @@ public static class Scenes
 		GameObject chest = Make("Chest", null, 7f);
 		Trigger("Pending_200", chest);
 		Trigger("Collect", chest);
-		Trigger("Artifact", Make("Bonus", null, 8f));
+		if (LevelsClass.levelCollectibles[number] != string.Empty)
+		{
+			Trigger("Artifact", Make("Bonus", null, 8f));
+		}
 		GameObject triggers = Make("Triggers", null, 0f);
 		foreach (string name in new string[] { "SwingArea", "Stairs_Button_Area", "Stairs_End", "Slowmo_Start", "Slowmo_Stop", "MoveFloorCollider" })
 		{

@@ -83,6 +83,7 @@ namespace UnityEngine
 				Console.WriteLine("[error] no scene " + level);
 			}
 			AwakeAll();
+			DestroyDue();
 		}
 
 		internal static void LoadLater(string level)
@@ -141,6 +142,20 @@ namespace UnityEngine
 				}
 			}
 			CallAll("LateUpdate");
+			DestroyDue();
+			if (pendingLevel != null)
+			{
+				string level = pendingLevel;
+				pendingLevel = null;
+				LoadNow(level);
+			}
+		}
+
+		/// <summary>
+		/// Carries out the destroys that are due, so nothing a frame or an Awake destroyed is touched again.
+		/// </summary>
+		private static void DestroyDue()
+		{
 			foreach (KeyValuePair<Object, float> entry in destroys.ToArray())
 			{
 				if (entry.Value <= Time.time)
@@ -151,12 +166,6 @@ namespace UnityEngine
 						entry.Key.DestroyNow();
 					}
 				}
-			}
-			if (pendingLevel != null)
-			{
-				string level = pendingLevel;
-				pendingLevel = null;
-				LoadNow(level);
 			}
 		}
 
