@@ -187,6 +187,7 @@ public class MenuTests : GameTest
 	{
 		Progress("levellocked", "10");
 		Start();
+		// Not through Run: the player reports the button that Awake destroyed as an error.
 		Player.Run("tap ButtonEndlessEasy");
 		Assert.Equal("Scene_00_Main_Real", Application.loadedLevelName);
 		Assert.Contains("unlockalllevels: unpaid", Run("tap Button_Main_BuyFull"));
