@@ -490,7 +490,7 @@ public class GarfieldController : MonoBehaviour
 	{
 		base.animation.Play("dive");
 		base.animation["dive"].normalizedTime = myNorm;
-		base.audio.PlayOneShot(jumpClip);
+		base.audio.PlayOneShot(diveClip);
 		lastAnimation = "dive";
 		if (InGame.selectedChar == "garfield")
 		{
@@ -502,7 +502,7 @@ public class GarfieldController : MonoBehaviour
 	{
 		base.animation.Play("swing");
 		base.animation["swing"].normalizedTime = myNorm;
-		base.audio.PlayOneShot(jumpClip);
+		base.audio.PlayOneShot(swingClip);
 		lastAnimation = "swing";
 		if (InGame.selectedChar == "garfield")
 		{

@@ -107,7 +107,7 @@ public class Intro : MonoBehaviour {
 		end = PlayerPrefs.GetInt("storyend");
 		current = start;
 		
-		if (current == 0) {
+		if (current == start) {
 			buttonLeft.active = false;
 		}
 				
@@ -186,8 +186,8 @@ public class Intro : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Callers must not invoke this on page 0, where the left button is hidden; otherwise current
-	/// becomes -1 and indexing fails.
+	/// Callers must not invoke this on the start page, where the left button is hidden; otherwise
+	/// current leaves the story range, and below 0 indexing fails.
 	/// </summary>
 	void Left () {
 		current--;
@@ -204,7 +204,7 @@ public class Intro : MonoBehaviour {
 		}
 		subPanels[current].gameObject.SetActiveRecursively(true);		
 		
-		if (current == 0) {
+		if (current == start) {
 			buttonLeft.active = false;
 		}
 		

@@ -240,6 +240,8 @@ public static class Scenes
 		}
 		character.AddComponent<AudioSource>();
 		runner.jumpClip = new AudioClip { name = "jump" };
+		runner.diveClip = new AudioClip { name = "dive" };
+		runner.swingClip = new AudioClip { name = "swing" };
 		runner.stairsdownClip = new AudioClip { name = "stairs_down" };
 		runner.starisupClip = new AudioClip { name = "stairs_up" };
 		GameObject hit = Make("Particle_Hit", null, 0f);
