@@ -20,7 +20,7 @@ public class LevelRandom : MonoBehaviour {
 	int obstZ;
 	int tubeCount = 1;
 	
-	ObstPrefs testObj;
+	ObstPrefs obstaclePrefs;
 	
 	GameObject ground;
 	
@@ -124,10 +124,10 @@ public class LevelRandom : MonoBehaviour {
 		}			
 		
 		obj = Instantiate(currentObstacle,new Vector3(0,0,0),Quaternion.identity) as GameObject;
-		testObj = (ObstPrefs)obj.GetComponent("ObstPrefs");
-		obj.transform.position = new Vector3(1,0,obstZ + testObj.obstOffset);
+		obstaclePrefs = (ObstPrefs)obj.GetComponent("ObstPrefs");
+		obj.transform.position = new Vector3(1,0,obstZ + obstaclePrefs.obstOffset);
 		// The int cast truncates, for example 2.95+1+3 advances by 6.
-		obstZ = obstZ + (int)(obstaclePadding + testObj.obstPadding + testObj.obstWidth);
+		obstZ = obstZ + (int)(obstaclePadding + obstaclePrefs.obstPadding + obstaclePrefs.obstWidth);
 	}
 	
 	void CheckObstacleMultiple () {
