@@ -28,25 +28,23 @@ public class Intro : MonoBehaviour {
 		subPanels = new UIPanel[33];
 		
 		for (int i = 0; i < subPanelMgr.Length; i++) {
-			UIPanelManager temp = (UIPanelManager)GameObject.Find("UISubPanelManager_" + i).GetComponent("UIPanelManager");
-			subPanelMgr[i] = temp;
+			subPanelMgr[i] = (UIPanelManager)GameObject.Find("UISubPanelManager_" + i).GetComponent("UIPanelManager");
 		}
 
 		for (int i = 0; i < subPanels.Length; i++) {
-			UIPanel temp = (UIPanel)GameObject.Find("UISubPanel_" + i).GetComponent("UIPanel");
-			subPanels[i] = temp;
+			subPanels[i] = (UIPanel)GameObject.Find("UISubPanel_" + i).GetComponent("UIPanel");
 		}
 		
 		panelMgr = (UIPanelManager)GameObject.Find("UIPanelManager").GetComponent("UIPanelManager");
 		panelMgr.transform.localScale = new Vector3(MainMenu.screenScale,MainMenu.screenScale,1);
 		
-		buttonRight = (GameObject)GameObject.Find("UIButton_Right");
-		buttonLeft = (GameObject)GameObject.Find("UIButton_Left");
-		buttonEnd = (GameObject)GameObject.Find("UIButton_End");
+		buttonRight = GameObject.Find("UIButton_Right");
+		buttonLeft = GameObject.Find("UIButton_Left");
+		buttonEnd = GameObject.Find("UIButton_End");
 		
 		buttonEnd.SetActiveRecursively(false);
 		
-		loadObj = (GameObject)GameObject.Find("PopupLoading");
+		loadObj = GameObject.Find("PopupLoading");
 		
 		// Clears the pending-story flag as soon as the intro opens.
 		PlayerPrefs.SetString("newstory","no");

@@ -156,12 +156,12 @@ public class MainMenu : MonoBehaviour
 		scaleButtonObj = GameObject.FindGameObjectsWithTag("ScaleButton");
 		scaleButton = new UIButton[scaleButtonObj.Length];
 		
-		int temp=0;
+		int index=0;
 		foreach(GameObject sb in scaleButtonObj)
 		{
-				scaleButton[temp] = sb.GetComponent("UIButton") as UIButton;
-				scaleButton[temp].AddInputDelegate(ButtonInputDelegate);
-				temp++;
+				scaleButton[index] = sb.GetComponent("UIButton") as UIButton;
+				scaleButton[index].AddInputDelegate(ButtonInputDelegate);
+				index++;
 		}
 			
 		isCracked=false;
@@ -172,8 +172,7 @@ public class MainMenu : MonoBehaviour
 		{
 			if (PlayerPrefs.GetString("achieve_"+i.ToString())=="yes")
 			{
-				GameObject temp2 = GameObject.Find("Dark_Achieve_"+i.ToString());
-				Destroy(temp2);
+				Destroy(GameObject.Find("Dark_Achieve_"+i.ToString()));
 			}
 		}
 		
@@ -229,7 +228,7 @@ public class MainMenu : MonoBehaviour
 			{
 				Destroy(tempButton.gameObject);
 
-				string tempString = PlayerPrefs.GetString(i.ToString()) as string;
+				string tempString = PlayerPrefs.GetString(i.ToString());
 				 
 				if (tempString=="bronze")
 					tempButton = GameObject.Find("ButtonPawBronze").GetComponent("UIButton") as UIButton;
@@ -271,7 +270,7 @@ public class MainMenu : MonoBehaviour
 				tempButton = GameObject.Find("ButtonLocked16").GetComponent("UIButton") as UIButton;
 				Destroy(tempButton.gameObject);
 				
-				string tempString = PlayerPrefs.GetString(16.ToString()) as string;
+				string tempString = PlayerPrefs.GetString(16.ToString());
 				 
 				if (tempString=="bronze")
 					tempButton = GameObject.Find("ButtonPawBronze").GetComponent("UIButton") as UIButton;
@@ -376,9 +375,7 @@ public class MainMenu : MonoBehaviour
 			}
 		}
 		
-		string path="";
-		
-		path = "/mnt/sdcard/garfieldWallpapers";
+		string path = "/mnt/sdcard/garfieldWallpapers";
 
 		if (!Directory.Exists(path))
 		{
