@@ -464,11 +464,6 @@ namespace UnityEngine
 			return random.Next(min, max);
 		}
 
-		public static float Range(float min, float max)
-		{
-			return min + (float)random.NextDouble() * (max - min);
-		}
-
 		public static float value
 		{
 			get { return (float)random.NextDouble(); }

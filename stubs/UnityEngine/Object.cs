@@ -364,11 +364,6 @@ namespace UnityEngine
 		{
 			localPosition = localPosition + new Vector3(x, y, z);
 		}
-
-		internal override void OnCloned()
-		{
-			children = new List<Transform>();
-		}
 	}
 
 	public class Behaviour : Component
