@@ -16,7 +16,7 @@ public abstract class GameTest : IDisposable
 
 	private readonly string prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 
-	private readonly string[] wallpapersBefore = Directory.Exists(WallpaperPath) ? Directory.GetFiles(WallpaperPath) : new string[0];
+	private readonly string[] wallpapersBefore = Wallpapers();
 
 	protected GameTest()
 	{
@@ -27,13 +27,18 @@ public abstract class GameTest : IDisposable
 	{
 		File.Delete(prefsPath);
 		GoogleIAB.paid = false;
-		foreach (string file in Directory.Exists(WallpaperPath) ? Directory.GetFiles(WallpaperPath) : new string[0])
+		foreach (string file in Wallpapers())
 		{
 			if (Array.IndexOf(wallpapersBefore, file) < 0)
 			{
 				File.Delete(file);
 			}
 		}
+	}
+
+	private static string[] Wallpapers()
+	{
+		return Directory.Exists(WallpaperPath) ? Directory.GetFiles(WallpaperPath) : new string[0];
 	}
 
 	/// <summary>
